@@ -44,6 +44,13 @@ namespace CitizenFX.Core
 	/// <summary>A thing in the game world, named by its model.</summary>
 	public abstract class Entity(string model)
 	{
+		/// <summary>Writes a change to the entity and returns the new value.</summary>
+		protected T Changed<T>(string what, T value)
+		{
+			Console.WriteLine($"{this} {what}: {value}");
+			return value;
+		}
+
 		/// <inheritdoc/>
 		public override string ToString() => model;
 	}
@@ -52,15 +59,7 @@ namespace CitizenFX.Core
 	public class Ped(string model) : Entity(model)
 	{
 		/// <summary>The ped's health.</summary>
-		public int Health
-		{
-			get;
-			set
-			{
-				field = value;
-				Console.WriteLine($"{this} health: {value}");
-			}
-		}
+		public int Health { get; set => field = this.Changed("health", value); }
 
 		/// <summary>Marks the ped on the player's map.</summary>
 		public void AttachBlip() => Console.WriteLine($"Blip attached to {this}");
@@ -70,15 +69,7 @@ namespace CitizenFX.Core
 	public class Vehicle(string model) : Entity(model)
 	{
 		/// <summary>Whether the vehicle can be driven.</summary>
-		public bool IsDriveable
-		{
-			get;
-			set
-			{
-				field = value;
-				Console.WriteLine($"{this} driveable: {value}");
-			}
-		}
+		public bool IsDriveable { get; set => field = this.Changed("driveable", value); }
 
 		/// <summary>Blows the vehicle up for every player.</summary>
 		public void ExplodeNetworked() => Console.WriteLine($"{this} explodes");
