@@ -116,10 +116,9 @@ namespace RescueCallouts
 				// locations.
 				this.jobSelect = random.Next(0, 2);
 
-				// Callsigns must have at least four characters, or Substring throws. An
-				// LSPD-department player with a BCSO callsign may also roll the Blaine County
+				// An LSPD-department player with a BCSO callsign may also roll the Blaine County
 				// location.
-				if (playerData.Callsign.Substring(0, 4) == "BCSO")
+				if (callsign.StartsWith("BCSO", StringComparison.Ordinal))
 				{
 					// BCSO player, add chance for a BCSO only callout.
 					this.jobSelect = random.Next(0, 3);
@@ -132,8 +131,8 @@ namespace RescueCallouts
 				// Always 2, the Alamo Sea location.
 				this.jobSelect = random.Next(2, 3);
 
-				if (playerData.Callsign.Substring(0, 4) == "LSPD"
-					|| playerData.Callsign.Substring(0, 4) == "CITY")
+				if (callsign.StartsWith("LSPD", StringComparison.Ordinal)
+					|| callsign.StartsWith("CITY", StringComparison.Ordinal))
 				{
 					// Both bounds include every location.
 					this.jobSelect = random.Next(0, 3);
@@ -143,17 +142,17 @@ namespace RescueCallouts
 			else
 			{
 				if (playerData.Department != "San Andreas Highway Patrol"
-					|| playerData.Department != "Los Santos Police Department"
-					|| playerData.Department != "Blaine County Sheriffs Office")
+					&& playerData.Department != "Los Santos Police Department"
+					&& playerData.Department != "Blaine County Sheriffs Office")
 				{
 					CitizenFX.Core.Debug.WriteLine("SCP: Department not found, Using callsign only.");
-					if (playerData.Callsign.Substring(0, 4) == "LSPD"
-						|| playerData.Callsign.Substring(0, 4) == "CITY")
+					if (callsign.StartsWith("LSPD", StringComparison.Ordinal)
+						|| callsign.StartsWith("CITY", StringComparison.Ordinal))
 					{
 						this.jobSelect = random.Next(0, 2);
 					}
 
-					if (playerData.Callsign.Substring(0, 4) == "BCSO")
+					if (callsign.StartsWith("BCSO", StringComparison.Ordinal))
 					{
 						this.jobSelect = random.Next(2, 3);
 					}
@@ -162,7 +161,7 @@ namespace RescueCallouts
 				{
 					// Dept not registered, give full chanche.
 					CitizenFX.Core.Debug.WriteLine("SCP: Department name not recognised, rolling all available callout locations.");
-					this.jobSelect = random.Next(0, 11);
+					this.jobSelect = random.Next(0, 3);
 				}
 			}
 		}

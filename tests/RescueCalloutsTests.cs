@@ -22,6 +22,7 @@ namespace RescueCallouts.Tests
 		[Theory]
 		[InlineData("Los Santos Police Department", "LSPD 12", "01")]
 		[InlineData("Blaine County Sheriffs Office", "BCSO 7", "2")]
+		[InlineData("Los Santos Police Department", "L1", "01")]
 		[InlineData("Los Santos Police Department", "BCSO 3", "012")]
 		[InlineData("Blaine County Sheriffs Office", "LSPD 4", "012")]
 		[InlineData("Blaine County Sheriffs Office", "CITY 5", "012")]
