@@ -11,9 +11,9 @@ namespace RescueCallouts
 	public class RescueCallouts : Callout
 	{
 		private Random random = new Random();
-		private Random drown = new Random();
+		private Random fireRandom = new Random();
 		private int jobSelect;
-		private int drownTimer;
+		private int fireTimer;
 
 		/// <summary>
 		/// Index order matters. CheckDept treats 0 and 1 as Los Santos spots and 2 as the Blaine
@@ -88,8 +88,8 @@ namespace RescueCallouts
 		{
 			base.OnStart(player);
 
-			// Instantiate drown timer
-			this.drownTimer = this.drown.Next(4, 10);
+			// Instantiate fire timer
+			this.fireTimer = this.fireRandom.Next(4, 10);
 
 			// Attach Blips
 			this.victim.AttachBlip();			
@@ -173,14 +173,14 @@ namespace RescueCallouts
 			// Counts down once per run, then waits 60 s before checking. A start value of 4 gives
 			// the fire warning on the third run and the explosion on the fourth, about four
 			// minutes in. Unsubscribing at zero means the boat is exploded only once.
-			this.drownTimer -= 1;
+			this.fireTimer -= 1;
 			await BaseScript.Delay(60000);
 
-			if (this.drownTimer <= 1)
+			if (this.fireTimer <= 1)
 			{
 				this.Notification("A fire is starting in the engine bay!");
 
-				if (this.drownTimer <= 0)
+				if (this.fireTimer <= 0)
 				{
 					this.boat.ExplodeNetworked();
 					this.Notification("The boat exploded due to the engine fire!");
